@@ -1,0 +1,23 @@
+using System.Drawing.Text;
+using System.Web;
+using System.Web.UI;
+using System.Drawing.Imaging;
+
+namespace com.cydalix.authprovider
+{
+    public class SwivelSession : BasePage
+    {
+        protected override void WriteResponse(SwivelAuthClient client)
+        {
+            string lSessionId = client.StartSession(Request["username"], true);
+            if (!string.IsNullOrEmpty(lSessionId)){
+                int lStatusCode;
+                var lSecStr = client.GetSCText(lSessionId, out lStatusCode);
+                if (lStatusCode == 200 && (!string.IsNullOrEmpty(lSecStr))) {
+                    SessionManager.Instance.AddSession(lSessionId, lSecStr);
+                }
+                Response.Write(lSessionId);
+            }
+        }
+    }
+}
