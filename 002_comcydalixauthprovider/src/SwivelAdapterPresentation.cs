@@ -170,7 +170,7 @@ namespace com.cydalix.authprovider
             {
               sb.AppendFormat("<option value='turing'>{0}</option>", Settings.GetPhrase(lcid, "Turing"));
             }
-            if (Settings.LoginImageType.Has(SwivelImageTypeEnum.PinPad))
+            if (Settings.LoginImageType.Has(SwivelImageTypeEnum.Pinpad))
             {
               sb.AppendFormat("<option value='pinpad'>{0}</option>", Settings.GetPhrase(lcid, "PinPad"));
             }
@@ -192,10 +192,10 @@ namespace com.cydalix.authprovider
             // One Touch, or a PIN pad with the code field hidden, hides the code row and the image
             // area.
             onetouch = Settings.LoginImageType.Has(SwivelImageTypeEnum.Push)
-                    || (Settings.LoginImageType.Has(SwivelImageTypeEnum.PinPad) && Settings.HideOtc);
+                    || (Settings.LoginImageType.Has(SwivelImageTypeEnum.Pinpad) && Settings.HideOtc);
             showSelect = onetouch;
             // With no image or a PIN pad only, no refresh button row is needed.
-            autoPin = (Settings.LoginImageType.Is(SwivelImageTypeEnum.None) || Settings.LoginImageType.Is(SwivelImageTypeEnum.PinPad));
+            autoPin = (Settings.LoginImageType.Is(SwivelImageTypeEnum.None) || Settings.LoginImageType.Is(SwivelImageTypeEnum.Pinpad));
           }
           // OTC Row
           sb.AppendFormat("<div id='spnOtc' class='fieldRow{0}'><span class='fieldLabel'>{1}:</span> <span class='fieldValue'><input id='otc' name='otc' type='password' /></span></div><br/>",
@@ -241,13 +241,13 @@ namespace com.cydalix.authprovider
           // Load image
           if (Settings.AutoShowImage)
           {
-            if (Settings.LoginImageType.Is(SwivelImageTypeEnum.Push) || Settings.LoginImageType.Is(SwivelImageTypeEnum.PinPad))
+            if (Settings.LoginImageType.Is(SwivelImageTypeEnum.Push) || Settings.LoginImageType.Is(SwivelImageTypeEnum.Pinpad))
             {
               sb.AppendFormat("<script>StartSession(\"{0}\");</script>", FormUsername);
             }
           }
           // Pinpad Rows
-          if (Settings.LoginImageType.Has(SwivelImageTypeEnum.PinPad))
+          if (Settings.LoginImageType.Has(SwivelImageTypeEnum.Pinpad))
           {
             sb.Append("<div id='divPinpad' class='pinpadHidden");
             sb.Append("'>\n");

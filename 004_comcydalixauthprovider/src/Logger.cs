@@ -3,13 +3,6 @@ using System.IO;
 
 namespace com.cydalix.authprovider
 {
-    public enum LoggingLevel
-    {
-        Error = 0,
-        Info = 1,
-        Debug = 2
-    }
-
     /// <summary> 
     ///     Small logging class to log events
     /// </summary>
@@ -71,26 +64,26 @@ namespace com.cydalix.authprovider
         }
 
         /// <summary>
-        /// Write a log message with LogLevel Info if debug logging is enabled in the settings
+        /// Write a log message with LogLevel Info if info or debug logging is enabled in the settings
         /// </summary>
         /// <param name="format">C# format string to use</param>
         /// <param name="args">format arguments</param>
         public void LogInfo(string format, params object[] args)
         {
-            if (logLevel >= LoggingLevel.Debug)
+            if (logLevel >= LoggingLevel.Info)
             {
                 Write(LoggingLevel.Info, format, args);
             }
         }
 
         /// <summary>
-        /// Write a log message with error logging if a level above error is enabled in the settings
+        /// Write a log message with error logging if error or a higher level is enabled in the settings
         /// </summary>
         /// <param name="format">C# format string to use</param>
         /// <param name="args">format arguments</param>
         public void LogError(string format, params object[] args)
         {
-            if (logLevel != LoggingLevel.Error)
+            if (logLevel >= LoggingLevel.Error)
             {
                 Write(LoggingLevel.Error, format, args);
             }

@@ -535,7 +535,7 @@ namespace com.cydalix.authprovider
                     case SwivelSettings.WebProxyTypes.Automatic:
                         client.Proxy = WebRequest.DefaultWebProxy;
                         break;
-                    case SwivelSettings.WebProxyTypes.Specified:
+                    case SwivelSettings.WebProxyTypes.Manual:
                     default:
                         client.Proxy = new WebProxy(Settings.WebProxy);
                         break;
@@ -601,7 +601,7 @@ namespace com.cydalix.authprovider
                     case SwivelSettings.WebProxyTypes.Automatic:
                         client.Proxy = WebRequest.DefaultWebProxy;
                         break;
-                    case SwivelSettings.WebProxyTypes.Specified:
+                    case SwivelSettings.WebProxyTypes.Manual:
                     default:
                         client.Proxy = new WebProxy(Settings.WebProxy);
                         break;
@@ -707,82 +707,107 @@ namespace com.cydalix.authprovider
         /// <returns></returns>
         public string GetOneTouchResponse(string sessionId, out int status)
         {
-            var requestUrl = new StringBuilder(PushResponseAddress);
-            requestUrl.Append("?sessionid=");
-            requestUrl.Append(sessionId);
-            requestUrl.Append("&random=");
-            requestUrl.Append(new Random().Next());
-            Response = "";
-            
             try
             {
-                if (AcceptSelfSigned)
-                {
-                    ServicePointManager
-                        .ServerCertificateValidationCallback
-                        = DummyCertificateValidator;
-                }
-                ServicePointManager.SecurityProtocol = ClientTlsVersion;
-                var request = (HttpWebRequest)WebRequest
-                    .Create(requestUrl.ToString());
-
-                switch (Settings.WebProxyType)
-                {
-                    case SwivelSettings.WebProxyTypes.None:
-                        request.Proxy = null;
-                        break;
-                    case SwivelSettings.WebProxyTypes.Automatic:
-                        request.Proxy = WebRequest.DefaultWebProxy;
-                        break;
-                    case SwivelSettings.WebProxyTypes.Specified:
-                    default:
-                        request.Proxy = new WebProxy(Settings.WebProxy);
-                        break;
-                }
-
-                if (!string.IsNullOrEmpty(Settings.UserAgent))
-                {
-                    request.Headers.Add("user-agent", Settings.UserAgent);
-                }
-
-                if (Settings.WebHeaders.Count > 0)
-                {
-                    foreach (var header in Settings.WebHeaders)
-                    {
-                        request.Headers.Add(header.Key, header.Value);
-                    }
-                }
-
-                var serverResponse = (HttpWebResponse)request.GetResponse();
-                var responseStatus = serverResponse.StatusCode;
-                status =(int) responseStatus;
-
-                if (responseStatus == HttpStatusCode.OK)
-                {
-                    using (var br = new MemoryStream())
-                    {
-                        var serverStream = serverResponse.GetResponseStream();
-                        if (serverStream != null)
-                        {
-                            var buffer = new byte[1024];
-                            var readCount = serverStream.Read(buffer, 0, 1024);
-                            while (readCount > 0)
-                            {
-                                br.Write(buffer, 0, readCount);
-                                readCount = serverStream.Read(buffer, 0, 1024);
-                            }
-                        }
-
-                        return Encoding.UTF8.GetString(br.ToArray());
-                    }
-                }
-                
+                return GetServletText(PushResponseAddress, sessionId, out status);
             }
             catch (Exception ex)
             {
                 status = (int)HttpStatusCode.OK;
                 return "Error connecting to Swivel server " + PushResponseAddress + ": " + ex.Message + " \n " + ex.StackTrace + ".";
             }
+        }
+
+        /// <summary>
+        /// Obtain the security string of a session as text, so that PINpad digits can be served locally
+        /// </summary>
+        /// <param name="sessionId">Session ID previously started</param>
+        /// <param name="status">HTTP status result from the request</param>
+        /// <returns>The security string, or empty when the request fails</returns>
+        public string GetSCText(string sessionId, out int status)
+        {
+            try
+            {
+                return GetServletText(GetServletAddress("SCText"), sessionId, out status);
+            }
+            catch (Exception ex)
+            {
+                Logger.DefaultLogger.LogError("Error getting security string from Swivel server: {0}", ex.Message);
+                status = (int)HttpStatusCode.InternalServerError;
+                return "";
+            }
+        }
+
+        private string GetServletText(string address, string sessionId, out int status)
+        {
+            var requestUrl = new StringBuilder(address);
+            requestUrl.Append("?sessionid=");
+            requestUrl.Append(sessionId);
+            requestUrl.Append("&random=");
+            requestUrl.Append(new Random().Next());
+            Response = "";
+            
+            if (AcceptSelfSigned)
+            {
+                ServicePointManager
+                    .ServerCertificateValidationCallback
+                    = DummyCertificateValidator;
+            }
+            ServicePointManager.SecurityProtocol = ClientTlsVersion;
+            var request = (HttpWebRequest)WebRequest
+                .Create(requestUrl.ToString());
+
+            switch (Settings.WebProxyType)
+            {
+                case SwivelSettings.WebProxyTypes.None:
+                    request.Proxy = null;
+                    break;
+                case SwivelSettings.WebProxyTypes.Automatic:
+                    request.Proxy = WebRequest.DefaultWebProxy;
+                    break;
+                case SwivelSettings.WebProxyTypes.Manual:
+                default:
+                    request.Proxy = new WebProxy(Settings.WebProxy);
+                    break;
+            }
+
+            if (!string.IsNullOrEmpty(Settings.UserAgent))
+            {
+                request.Headers.Add("user-agent", Settings.UserAgent);
+            }
+
+            if (Settings.WebHeaders.Count > 0)
+            {
+                foreach (var header in Settings.WebHeaders)
+                {
+                    request.Headers.Add(header.Key, header.Value);
+                }
+            }
+
+            var serverResponse = (HttpWebResponse)request.GetResponse();
+            var responseStatus = serverResponse.StatusCode;
+            status =(int) responseStatus;
+
+            if (responseStatus == HttpStatusCode.OK)
+            {
+                using (var br = new MemoryStream())
+                {
+                    var serverStream = serverResponse.GetResponseStream();
+                    if (serverStream != null)
+                    {
+                        var buffer = new byte[1024];
+                        var readCount = serverStream.Read(buffer, 0, 1024);
+                        while (readCount > 0)
+                        {
+                            br.Write(buffer, 0, readCount);
+                            readCount = serverStream.Read(buffer, 0, 1024);
+                        }
+                    }
+
+                    return Encoding.UTF8.GetString(br.ToArray());
+                }
+            }
+            
 
             return "";
         }

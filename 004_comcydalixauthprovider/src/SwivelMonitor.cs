@@ -102,6 +102,10 @@ namespace com.cydalix.authprovider
             }
         }
 
+        public bool PrimaryActive => primaryMonitor.IsActive();
+
+        public bool StandbyActive => secondaryMonitor.IsActive();
+
         public void Dispose()
         {
             Stop();

@@ -58,6 +58,7 @@ namespace com.cydalix.authprovider
         private const string ALLOW_NON_SWIVEL_USERS = "AllowNonSwivelUsers";
         private const string IGNORE_DOMAIN_PREFIX = "IgnoreDomainPrefix";
         private const string IGNORE_DOMAIN_SUFFIX = "IgnoreDomainSuffix";
+        private const string HIDE_OTC = "HideOtc";
         private const string IMAGE_TYPE = "ImageType";
         private const string TURING_URL = "TuringUrl";
         private const string PINPAD_URL = "PinpadUrl";
@@ -218,6 +219,7 @@ namespace com.cydalix.authprovider
         public bool AllowNonSwivelUsers { get; set; }
         public bool IgnoreDomainPrefix { get; set; }
         public bool IgnoreDomainSuffix { get; set; }
+        public bool HideOtc { get; set; }
 
         public SecurityProtocolType ClientTlsVersion { get; set; }
 
@@ -568,6 +570,7 @@ namespace com.cydalix.authprovider
 
             IgnoreDomainPrefix = GetBoolSetting(settings, IGNORE_DOMAIN_PREFIX, true);
             IgnoreDomainSuffix = GetBoolSetting(settings, IGNORE_DOMAIN_SUFFIX, false);
+            HideOtc = GetBoolSetting(settings, HIDE_OTC, false);
 
             // ImageProxyType must be set before the URL properties below are read. Their getters,
             // and the image-type inference that uses them, depend on it. The enum name is matched
@@ -874,6 +877,7 @@ namespace com.cydalix.authprovider
             settings[ALLOW_NON_SWIVEL_USERS] = AllowNonSwivelUsers.ToString(CultureInfo.InvariantCulture);
             settings[IGNORE_DOMAIN_PREFIX] = IgnoreDomainPrefix.ToString(CultureInfo.InvariantCulture);
             settings[IGNORE_DOMAIN_SUFFIX] = IgnoreDomainSuffix.ToString(CultureInfo.InvariantCulture);
+            settings[HIDE_OTC] = HideOtc.ToString(CultureInfo.InvariantCulture);
             settings[IMAGE_PROXY_TYPE] = ImageProxyType.ToString();
             settings[ADFS_URL] = AdfsUrl;
             settings[LOCAL_PROXY_PATH] = LocalProxyPath;
@@ -955,6 +959,7 @@ namespace com.cydalix.authprovider
             AllowNonSwivelUsers = false;
             IgnoreDomainPrefix = true;
             IgnoreDomainSuffix = false;
+            HideOtc = false;
             ImageProxyType = ImageProxyTypes.Local;
             LocalProxyPath = "";
             LoginImageType = SwivelImageType.None;
