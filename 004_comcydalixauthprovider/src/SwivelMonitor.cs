@@ -47,6 +47,8 @@ namespace com.cydalix.authprovider
             --references;
             if (references == 0)
             {
+                // A disposed monitor no longer pings, so the next client gets a new one.
+                monitor = null;
                 Dispose();
             }
         }
