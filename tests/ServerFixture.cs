@@ -32,7 +32,7 @@ namespace Security.Tests
             standby.Start();
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             primary.Dispose();
             standby.Dispose();
