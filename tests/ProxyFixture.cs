@@ -1,14 +1,34 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Threading;
 using com.cydalix.authprovider;
 using Xunit;
+using Xunit.Abstractions;
 
 namespace Security.Tests
 {
+    [CollectionDefinition("hosts")]
+    public class HostsCollection : ICollectionFixture<ProxyFixture>
+    {
+    }
+
+    /// <summary>
+    /// Runs the "hosts" collection last: its presentations keep the shared SwivelMonitor (made from
+    /// swivel.config) referenced, which the client tests must not meet.
+    /// </summary>
+    public class HostsLastOrderer : ITestCollectionOrderer
+    {
+        public IEnumerable<ITestCollection> OrderTestCollections(IEnumerable<ITestCollection> collections)
+        {
+            return collections.OrderBy(collection => collection.DisplayName.Contains("hosts"));
+        }
+    }
+
     /// <summary>
     /// The two server stand-ins, a swivel.config pointing at them, and the proxy pages served by
     /// stubs/proxy/start.sh (nginx and fastcgi-mono-server4) on loopback ports of their own.

@@ -6,7 +6,8 @@ using Xunit;
 
 namespace Security.Tests
 {
-    public class ProxyPageTests : IClassFixture<ProxyFixture>
+    [Collection("hosts")]
+    public class ProxyPageTests
     {
         private readonly ProxyFixture proxy;
         private readonly SwivelSettings settings;

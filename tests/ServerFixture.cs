@@ -7,6 +7,7 @@ using com.cydalix.authprovider;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestCollectionOrderer("Security.Tests.HostsLastOrderer", "SecurityTests")]
 
 namespace Security.Tests
 {

@@ -134,6 +134,14 @@ namespace com.cydalix.authprovider
       // A permanent failure shows only the error and the Continue button, never the code form.
       if (!IsPermanentFailure)
       {
+        // The form opens for every user, so one unknown to the server (let through when
+        // AllowNonSwivelUsers is on) can still post Continue.
+        sb.AppendFormat(@"
+  <form method='post' id='loginForm' autocomplete='off'>
+    <input id='context' type='hidden' name='Context' value='%Context%'/>
+    <input id='authMethod' type='hidden' name='AuthMethod' value='%AuthMethod%'/>
+    <input id='userId' type='hidden' name='userId' value='{0}' />
+", FormUsername);
         if (UserExists())
         {
           bool showImage = (Settings.LoginImageType.Has(SwivelImageTypeEnum.Turing)
@@ -149,12 +157,6 @@ namespace com.cydalix.authprovider
           // reusing a cached challenge image.
           int random = rnd.Next(100000);
 
-          sb.AppendFormat(@"
-  <form method='post' id='loginForm' autocomplete='off'>
-    <input id='context' type='hidden' name='Context' value='%Context%'/>
-    <input id='authMethod' type='hidden' name='AuthMethod' value='%AuthMethod%'/>
-    <input id='userId' type='hidden' name='userId' value='{0}' />
-", FormUsername);
           // When more than one login type is configured, the user picks one from a dropdown. When
           // only one is configured, it is fixed in a hidden field and its session type is selected
           // straight away.
