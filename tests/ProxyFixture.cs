@@ -38,7 +38,7 @@ namespace Security.Tests
         public const string AdfsUrl = "http://127.0.0.1:8443";
         public string ProxyUrl { get; }
         private readonly Process host;
-        private readonly string savedConfig;
+        private readonly ConfigFile config = new ConfigFile();
 
         public ProxyFixture()
         {
@@ -46,8 +46,7 @@ namespace Security.Tests
             settings.AdfsUrl = AdfsUrl;
             settings.LocalProxyPath = ProxyUrl = "http://127.0.0.1:" + FreePort();
             settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Local;
-            savedConfig = File.Exists(SwivelSettings.ConfigLocation) ? File.ReadAllText(SwivelSettings.ConfigLocation) : null;
-            settings.SaveSettings(SwivelSettings.ConfigLocation);
+            config.Write(settings);
 
             host = Process.Start(new ProcessStartInfo("setsid", string.Format("{0} {1} {2}",
                 Path.Combine(RepositoryRoot, "stubs", "proxy", "start.sh"), new Uri(ProxyUrl).Port, FreePort())) { UseShellExecute = false });
@@ -68,10 +67,7 @@ namespace Security.Tests
         public override void Dispose()
         {
             Process.Start("kill", "-TERM -- -" + host.Id).WaitForExit();
-            if (savedConfig != null)
-            {
-                File.WriteAllText(SwivelSettings.ConfigLocation, savedConfig);
-            }
+            config.Dispose();
             base.Dispose();
         }
 

@@ -639,6 +639,7 @@ namespace com.cydalix.authprovider {
             this.txtAdfsUrl.Name = "txtAdfsUrl";
             this.txtAdfsUrl.Size = new System.Drawing.Size(234, 20);
             this.txtAdfsUrl.TabIndex = 11;
+            this.txtAdfsUrl.TextChanged += new System.EventHandler(this.ControlValueChanged);
             // 
             // chkSelfSigned2
             // 
@@ -649,6 +650,7 @@ namespace com.cydalix.authprovider {
             this.chkSelfSigned2.TabIndex = 9;
             this.chkSelfSigned2.Text = "Allow self-signed certificates";
             this.chkSelfSigned2.UseVisualStyleBackColor = true;
+            this.chkSelfSigned2.CheckedChanged += new System.EventHandler(this.ControlValueChanged);
             // 
             // label14
             // 

@@ -70,13 +70,13 @@ namespace com.cydalix.authprovider {
                     // inLoad is non-zero. This keeps the stored URLs from being overwritten by
                     // generated ones.
                     switch (settings.ImageProxyType) {
-                        case SwivelSettings.ImageProxyTypes.Local:
+                        case SwivelSettings.ImageProxyTypes.Direct:
                             drpImageSource.SelectedIndex = 0;
                             txtVirtDir.Text = "";
                             txtVirtDir.Visible = false;
                             lnkVirtDir.Visible = false;
                             break;
-                        case SwivelSettings.ImageProxyTypes.LocalModule:
+                        case SwivelSettings.ImageProxyTypes.Local:
                             drpImageSource.SelectedIndex = 1;
                             localProxyPath = settings.LocalProxyPath;
                             txtVirtDir.Text = localProxyPath;
@@ -86,7 +86,7 @@ namespace com.cydalix.authprovider {
                             // only when the proxy is enabled.
                             lnkVirtDir.Enabled = settings.ProxyEnabled;
                             break;
-                        case SwivelSettings.ImageProxyTypes.RemoteModule:
+                        case SwivelSettings.ImageProxyTypes.Remote:
                             drpImageSource.SelectedIndex = 2;
                             localProxyPath = settings.LocalProxyPath;
                             txtVirtDir.Text = localProxyPath;
@@ -152,7 +152,8 @@ namespace com.cydalix.authprovider {
                 txtConfirmSecret2.Text = settings.Secret;
                 drpSecure2.SelectedIndex = settings.Ssl ? 1 : 0;
                 chkSelfSigned2.Checked = settings.AcceptSelfSigned;
-                txtVirtDir2.Text = settings.LocalProxyPath;
+                localProxyPath = settings.LocalProxyPath;
+                txtVirtDir2.Text = localProxyPath;
             }
 
             // The drop-down order None, Error, Info, Debug must match the LoggingLevel values,
@@ -297,7 +298,9 @@ namespace com.cydalix.authprovider {
         }
 
         private void CreateLocale(int localeId) {
-            languages[localeId] = settings.CreateLocale(localeId);
+            // A copy, as SetValues makes: UpdateLanguage clears the settings' own dictionary
+            // before filling it, so handing that one back would save the locale empty.
+            languages[localeId] = new Dictionary<string, string>(settings.CreateLocale(localeId));
         }
 
         /// <summary>
@@ -337,18 +340,18 @@ namespace com.cydalix.authprovider {
 
                 switch(drpImageSource.SelectedIndex) {
                     case 0:
-                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Local;
+                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Direct;
                         break;
                     case 1:
-                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.LocalModule;
+                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Local;
                         settings.LocalProxyPath = localProxyPath;
                         break;
                     case 2:
-                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.RemoteModule;
+                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Remote;
                         settings.LocalProxyPath = localProxyPath;
                         break;
                     default:
-                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Remote;
+                        settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Manual;
                         break;
                 }
 
@@ -422,7 +425,7 @@ namespace com.cydalix.authprovider {
                         settings.Secret = txtSecret2.Text;
                     }
                 }
-                settings.ImageProxyType = SwivelSettings.ImageProxyTypes.LocalModule;
+                settings.ImageProxyType = SwivelSettings.ImageProxyTypes.Local;
                 settings.LocalProxyPath = localProxyPath;
             }
 
@@ -698,7 +701,7 @@ namespace com.cydalix.authprovider {
             Process configProcess = new Process() { StartInfo = info };
             configProcess.Start();
             configProcess.WaitForExit();
-            var newSettings = SwivelSettings.SettingsFromConfiguration;
+            var newSettings = SwivelSettings.SettingsFromLocation(SwivelSettings.ConfigLocation);
 
             if(settings.AuthenticationProviderEnabled) {
                 txtVirtDir.Text = newSettings.LocalProxyPath;

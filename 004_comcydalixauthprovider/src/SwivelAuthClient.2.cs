@@ -66,6 +66,7 @@ namespace com.cydalix.authprovider
         /// plus Push (8) gives 9, shown as "Turing, Push".
         /// </summary>
         public SwivelImageType Add(SwivelImageTypeEnum value) => new SwivelImageType(Value | value);
+        public static SwivelImageType Empty { get; } = new SwivelImageType(SwivelImageTypeEnum.Nothing);
         public static SwivelImageType None { get; } = new SwivelImageType(SwivelImageTypeEnum.None);
         public static SwivelImageType Turing { get; } = new SwivelImageType(SwivelImageTypeEnum.Turing);
         public static SwivelImageType Pinpad { get; } = new SwivelImageType(SwivelImageTypeEnum.Pinpad);
