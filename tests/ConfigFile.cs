@@ -31,6 +31,10 @@ namespace Security.Tests
             {
                 File.WriteAllText(SwivelSettings.ConfigLocation, saved);
             }
+            else
+            {
+                File.Delete(SwivelSettings.ConfigLocation);
+            }
         }
     }
 }
