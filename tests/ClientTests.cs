@@ -35,6 +35,12 @@ namespace Security.Tests
                 Assert.False(client.UserExists("mallory"));
                 Assert.False(await new SwivelAuthClient(ServerFixture.Settings(ServerFixture.FreePort()), false, false).Ping(false));
             }
+
+            // Self-signed certificates are accepted on the client's own requests, not process-wide.
+            var selfSigned = ServerFixture.Settings(servers.PrimaryPort);
+            selfSigned.AcceptSelfSigned = true;
+            Assert.True(new SwivelAuthClient(selfSigned, false, false).UserExists("alice"));
+            Assert.Null(ServicePointManager.ServerCertificateValidationCallback);
         }
 
         [Fact]
@@ -67,6 +73,11 @@ namespace Security.Tests
                 Assert.False(client.Login("alice", "", ServerFixture.CodeFor("4321", text)));
                 Assert.Equal("AGENT_ERROR_BAD_OTC", client.Error);
             }
+
+            // Users unknown to the server may pass, but not when the server cannot be asked.
+            var unreachable = ServerFixture.Settings(ServerFixture.FreePort());
+            unreachable.AllowNonSwivelUsers = true;
+            Assert.False(new SwivelAuthClient(unreachable, false, false).Login("mallory", "", "1234"));
         }
 
         [Fact]

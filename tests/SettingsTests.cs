@@ -114,6 +114,9 @@ namespace Security.Tests
             Assert.Equal("OTC", settings.GetPhrase(0x411, SwivelSettings.OTC_LABEL));
             // A language id that is not a number gives the id.
             Assert.Equal(SwivelSettings.OTC_LABEL, settings.GetPhrase("en", SwivelSettings.OTC_LABEL));
+            // A new locale handed back as it is keeps its text.
+            settings.UpdateLanguage(0x407, settings.CreateLocale(0x407));
+            Assert.Equal("OTC", settings.GetPhrase(0x407, SwivelSettings.OTC_LABEL));
         }
 
         [Theory]

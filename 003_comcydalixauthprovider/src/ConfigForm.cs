@@ -298,9 +298,7 @@ namespace com.cydalix.authprovider {
         }
 
         private void CreateLocale(int localeId) {
-            // A copy, as SetValues makes: UpdateLanguage clears the settings' own dictionary
-            // before filling it, so handing that one back would save the locale empty.
-            languages[localeId] = new Dictionary<string, string>(settings.CreateLocale(localeId));
+            languages[localeId] = settings.CreateLocale(localeId);
         }
 
         /// <summary>

@@ -322,6 +322,7 @@ namespace com.cydalix.authprovider
         /// </summary>
         public bool Login(string username, string password, string otc)
         {
+            Error = null;
             try
             {
                 var userExists = true;
@@ -360,6 +361,12 @@ namespace com.cydalix.authprovider
                     return result;
                 }
                 
+                // Only the server's answer that the user is unknown lets them through: no answer,
+                // or one without a result, fails the login.
+                if (responseDoc == null || responseDoc.GetElementsByTagName("Result").Count != 1)
+                {
+                    return false;
+                }
                 Error = "User " + username + " not known to PINsafe";
                 return true;
             }
@@ -515,17 +522,11 @@ namespace com.cydalix.authprovider
             try
             {
                 // Attempt to connect to the Swivel server.
-                // Accept self-signed certificates if configured.
-                if (AcceptSelfSigned)
-                {
-                    ServicePointManager.ServerCertificateValidationCallback
-                        = DummyCertificateValidator;
-                }
-
                 ServicePointManager.SecurityProtocol = ClientTlsVersion;
                 address = GetAgentAddress(standby);
 
-                var client = new WebClient();
+                // Accept self-signed certificates if configured.
+                var client = new AgentWebClient(CertificateValidator);
 
                 switch (Settings.WebProxyType)
                 {
@@ -580,18 +581,12 @@ namespace com.cydalix.authprovider
             try
             {
                 // Attempt to connect to the Swivel server.
-                // Accept self-signed certificates if configured.
-                if (AcceptSelfSigned)
-                {
-                    ServicePointManager.ServerCertificateValidationCallback
-                        = DummyCertificateValidator;
-                }
-
                 ServicePointManager.SecurityProtocol = ClientTlsVersion;
                 address = GetAgentAddress(standby);
                 Logger.DefaultLogger.LogDebug("SendRequest: using address {0}", address);
                 
-                var client = new WebClient();
+                // Accept self-signed certificates if configured.
+                var client = new AgentWebClient(CertificateValidator);
 
                 switch (Settings.WebProxyType)
                 {
@@ -634,6 +629,36 @@ namespace com.cydalix.authprovider
         {
             return sslPolicyErrors == SslPolicyErrors.None
                 || sslPolicyErrors == SslPolicyErrors.RemoteCertificateChainErrors;
+        }
+
+        /// <summary>
+        /// Accepts self-signed certificates if configured. It is set on this client's own requests,
+        /// so other HTTPS connections in the process keep the default checks.
+        /// </summary>
+        private RemoteCertificateValidationCallback CertificateValidator
+            => AcceptSelfSigned ? DummyCertificateValidator : (RemoteCertificateValidationCallback)null;
+
+        /// <summary>
+        /// WebClient whose requests check the server certificate with the given validator.
+        /// </summary>
+        private class AgentWebClient : WebClient
+        {
+            private readonly RemoteCertificateValidationCallback validator;
+
+            public AgentWebClient(RemoteCertificateValidationCallback validator)
+            {
+                this.validator = validator;
+            }
+
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                var request = base.GetWebRequest(address);
+                if (request is HttpWebRequest httpRequest)
+                {
+                    httpRequest.ServerCertificateValidationCallback = validator;
+                }
+                return request;
+            }
         }
 
         private static Image BlankImage
@@ -747,15 +772,10 @@ namespace com.cydalix.authprovider
             requestUrl.Append(new Random().Next());
             Response = "";
             
-            if (AcceptSelfSigned)
-            {
-                ServicePointManager
-                    .ServerCertificateValidationCallback
-                    = DummyCertificateValidator;
-            }
             ServicePointManager.SecurityProtocol = ClientTlsVersion;
             var request = (HttpWebRequest)WebRequest
                 .Create(requestUrl.ToString());
+            request.ServerCertificateValidationCallback = CertificateValidator;
 
             switch (Settings.WebProxyType)
             {
@@ -784,32 +804,34 @@ namespace com.cydalix.authprovider
                 }
             }
 
-            var serverResponse = (HttpWebResponse)request.GetResponse();
-            var responseStatus = serverResponse.StatusCode;
-            status =(int) responseStatus;
-
-            if (responseStatus == HttpStatusCode.OK)
+            using (var serverResponse = (HttpWebResponse)request.GetResponse())
             {
-                using (var br = new MemoryStream())
-                {
-                    var serverStream = serverResponse.GetResponseStream();
-                    if (serverStream != null)
-                    {
-                        var buffer = new byte[1024];
-                        var readCount = serverStream.Read(buffer, 0, 1024);
-                        while (readCount > 0)
-                        {
-                            br.Write(buffer, 0, readCount);
-                            readCount = serverStream.Read(buffer, 0, 1024);
-                        }
-                    }
+                var responseStatus = serverResponse.StatusCode;
+                status =(int) responseStatus;
 
-                    return Encoding.UTF8.GetString(br.ToArray());
+                if (responseStatus == HttpStatusCode.OK)
+                {
+                    using (var br = new MemoryStream())
+                    {
+                        var serverStream = serverResponse.GetResponseStream();
+                        if (serverStream != null)
+                        {
+                            var buffer = new byte[1024];
+                            var readCount = serverStream.Read(buffer, 0, 1024);
+                            while (readCount > 0)
+                            {
+                                br.Write(buffer, 0, readCount);
+                                readCount = serverStream.Read(buffer, 0, 1024);
+                            }
+                        }
+
+                        return Encoding.UTF8.GetString(br.ToArray());
+                    }
                 }
-            }
             
 
-            return "";
+                return "";
+            }
         }
 
         /// <summary>
@@ -863,7 +885,7 @@ namespace com.cydalix.authprovider
                 else if (!string.IsNullOrEmpty(username))
                 {
                     requestUrl.Append("?username=");
-                    requestUrl.Append(AdjustUsername(username));
+                    requestUrl.Append(HttpUtility.UrlEncode(AdjustUsername(username)));
                 }
                 requestUrl.Append("&padno=");
                 requestUrl.Append(padno);
@@ -901,39 +923,38 @@ namespace com.cydalix.authprovider
         {
             var request = (HttpWebRequest)WebRequest.Create(requestUrl);
 
-            if (AcceptSelfSigned)
-            {
-                ServicePointManager.ServerCertificateValidationCallback
-                    = DummyCertificateValidator;
-            }
+            request.ServerCertificateValidationCallback = CertificateValidator;
             ServicePointManager.SecurityProtocol = ClientTlsVersion;
             request.Proxy = null;
             request.KeepAlive = false;
 
-            var serverResponse = (HttpWebResponse)request.GetResponse();
-            status = serverResponse.StatusCode;
-            if (status == HttpStatusCode.OK)
+            using (var serverResponse = (HttpWebResponse)request.GetResponse())
             {
-                var br = new MemoryStream();
-                var serverStream = serverResponse.GetResponseStream();
-                if (serverStream != null)
+                status = serverResponse.StatusCode;
+                if (status == HttpStatusCode.OK)
                 {
-                    var buffer = new byte[1024];
-                    var readCount = serverStream.Read(buffer, 0, 1024);
-                    while (readCount > 0)
+                    var br = new MemoryStream();
+                    var serverStream = serverResponse.GetResponseStream();
+                    if (serverStream != null)
                     {
-                        br.Write(buffer, 0, readCount);
-                        readCount = serverStream.Read(buffer, 0, 1024);
+                        var buffer = new byte[1024];
+                        var readCount = serverStream.Read(buffer, 0, 1024);
+                        while (readCount > 0)
+                        {
+                            br.Write(buffer, 0, readCount);
+                            readCount = serverStream.Read(buffer, 0, 1024);
+                        }
                     }
+
+                    contentType = serverResponse.ContentType;
+
+                    br.Position = 0;
+                    return Image.FromStream(br);
                 }
 
-                contentType = serverResponse.ContentType;
-
-                return Image.FromStream(br);
+                contentType = "";
+                return null;
             }
-
-            contentType = "";
-            return null;
         }
 
         public string AdjustUsername(string username)

@@ -18,6 +18,8 @@ namespace com.cydalix.authprovider
         private readonly ServerMonitor secondaryMonitor;
 
         private static SwivelMonitor monitor;
+        // Guards the shared instance, its reference count and its start across threads.
+        private static readonly object sync = new object();
         private readonly CancellationTokenSource source = new CancellationTokenSource();
         private int references;
         private bool started;
@@ -29,11 +31,14 @@ namespace com.cydalix.authprovider
         /// <returns></returns>
         public static SwivelMonitor GetMonitor(SwivelSettings settings)
         {
-            if (monitor == null)
+            lock (sync)
             {
-                monitor = new SwivelMonitor(settings);
+                if (monitor == null)
+                {
+                    monitor = new SwivelMonitor(settings);
+                }
+                return monitor.AddRef();
             }
-            return monitor.AddRef();
         }
 
         private SwivelMonitor AddRef()
@@ -44,12 +49,15 @@ namespace com.cydalix.authprovider
 
         public void Release()
         {
-            --references;
-            if (references == 0)
+            lock (sync)
             {
-                // A disposed monitor no longer pings, so the next client gets a new one.
-                monitor = null;
-                Dispose();
+                --references;
+                if (references == 0)
+                {
+                    // A disposed monitor no longer pings, so the next client gets a new one.
+                    monitor = null;
+                    Dispose();
+                }
             }
         }
 
@@ -68,15 +76,18 @@ namespace com.cydalix.authprovider
         /// </summary>
         public void Start()
         {
-            if (!started)
+            lock (sync)
             {
-                var pingTasks = Task.WhenAll(primaryMonitor.CheckActive(), secondaryMonitor.CheckActive());
-                Logger.DefaultLogger.LogDebug("Primary is {0} on first attempt", pingTasks.Result[0] ? "active" : "not active");
-                Logger.DefaultLogger.LogDebug("Standby is {0} on first attempt", pingTasks.Result[1] ? "active" : "not active");
-                primaryMonitor.Start(source.Token);
-                secondaryMonitor.Start(source.Token);
-                started = true;
-                Logger.DefaultLogger.LogDebug("SwivelMonitor started");
+                if (!started)
+                {
+                    var pingTasks = Task.WhenAll(primaryMonitor.CheckActive(), secondaryMonitor.CheckActive());
+                    Logger.DefaultLogger.LogDebug("Primary is {0} on first attempt", pingTasks.Result[0] ? "active" : "not active");
+                    Logger.DefaultLogger.LogDebug("Standby is {0} on first attempt", pingTasks.Result[1] ? "active" : "not active");
+                    primaryMonitor.Start(source.Token);
+                    secondaryMonitor.Start(source.Token);
+                    started = true;
+                    Logger.DefaultLogger.LogDebug("SwivelMonitor started");
+                }
             }
         }
 

@@ -1071,6 +1071,11 @@ namespace com.cydalix.authprovider
                 dest = new Dictionary<string, string>();
                 languages[lcid] = dest;
             }
+            // The settings' own dictionary, as CreateLocale returns it, already holds the text.
+            if (dest == lang)
+            {
+                return;
+            }
             dest.Clear();
             foreach (var e in lang)
             {
