@@ -132,6 +132,10 @@ namespace Security.Tests
                 Assert.Contains("<Result>PASS</Result>", response);
                 Assert.Contains("<OTC>" + code + "</OTC>", response);
             }
+
+            // A server that cannot be reached is reported without the stack trace.
+            var down = new SwivelAuthClient(ServerFixture.Settings(ServerFixture.FreePort()), false, false);
+            Assert.DoesNotContain(" at ", down.GetOneTouchResponse("session", out var downStatus));
         }
 
         [Fact]

@@ -738,8 +738,9 @@ namespace com.cydalix.authprovider
             }
             catch (Exception ex)
             {
+                Logger.DefaultLogger.LogError("Error connecting to Swivel server {0}: {1}", PushResponseAddress, ex.Message + " \n " + ex.StackTrace);
                 status = (int)HttpStatusCode.OK;
-                return "Error connecting to Swivel server " + PushResponseAddress + ": " + ex.Message + " \n " + ex.StackTrace + ".";
+                return "Error connecting to Swivel server";
             }
         }
 

@@ -17,18 +17,20 @@ namespace com.cydalix.authprovider
             int lStatusCode;
             string lSessionId = Request["sessionid"];
             string lUsername = Request["username"];
-            Image lOneTouchImage = client.GetOneTouch(lSessionId, lUsername, out lStatusCode);
-            Response.StatusCode = lStatusCode;
-            if (lStatusCode == 200)
+            using (Image lOneTouchImage = client.GetOneTouch(lSessionId, lUsername, out lStatusCode))
             {
-                Response.ContentType = "image/jpg";
-                using (Stream lStream = Response.OutputStream)
+                Response.StatusCode = lStatusCode;
+                if (lStatusCode == 200)
                 {
-                    lOneTouchImage.Save(lStream, ImageFormat.Jpeg);
-                }
+                    Response.ContentType = "image/jpg";
+                    using (Stream lStream = Response.OutputStream)
+                    {
+                        lOneTouchImage.Save(lStream, ImageFormat.Jpeg);
+                    }
 
-                Logger.DefaultLogger.LogDebug(
-                    "One Touch started for session ID {0}", lSessionId);
+                    Logger.DefaultLogger.LogDebug(
+                        "One Touch started for session ID {0}", lSessionId);
+                }
             }
         }
     }

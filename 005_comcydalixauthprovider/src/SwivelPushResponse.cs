@@ -40,7 +40,8 @@ namespace com.cydalix.authprovider
             }
             catch (Exception ex)
             {
-                Response.Write("Error in One Touch: " + ex.Message + "\n" + ex.StackTrace);
+                Logger.DefaultLogger.LogError("Error in One Touch: {0}\n{1}", ex.Message, ex.StackTrace);
+                Response.Write("Error in One Touch");
             }
         }
     }
