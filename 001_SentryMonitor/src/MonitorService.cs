@@ -46,7 +46,9 @@ namespace SentryMonitor
             // Must be set before the thread starts, because both loops in the server thread end
             // once it is false.
             this.serviceRunning = true;
-            this.serverThread = new Thread(this.ServerThreadMethod);
+            // A background thread, so a stop while it waits for a client does not keep the
+            // process alive.
+            this.serverThread = new Thread(this.ServerThreadMethod) { IsBackground = true };
             this.serverThread.Start();
             this.logger.LogInfo("Sentry monitor service started");
         }
@@ -92,11 +94,18 @@ namespace SentryMonitor
                         } while (this.clientConnected && this.serviceRunning);
                     }
                 }
-                catch
+                catch (IOException e) when (this.clientConnected)
                 {
-                    // Any exception leaves the outer loop, so no more clients are accepted until
-                    // the service restarts.
-                    this.logger.LogError("Exception occurred during monitor service processing: service halted");
+                    // The client went away during its session: its pipe instance is gone, and the
+                    // next client is accepted.
+                    this.clientConnected = false;
+                    this.logger.LogError("Monitor service client connection lost: {0}", e.Message);
+                }
+                catch (Exception e)
+                {
+                    // Any other exception leaves the outer loop, so no more clients are accepted
+                    // until the service restarts.
+                    this.logger.LogError("Exception occurred during monitor service processing: service halted: {0}", e.Message);
                     break;
                 }
             } while (this.serviceRunning);
