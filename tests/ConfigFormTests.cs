@@ -102,6 +102,11 @@ namespace Security.Tests
             Assert.Equal("http://webproxy:3128", Get<TextBox>("txtProxy").Text);
             Assert.Equal(new object[] { "X-A = b" }, Get<ListBox>("listHeaders").Items.Cast<object>());
             Assert.Contains(0x407, Get<ComboBox>("drpLanguages").Items.Cast<object>());
+            // Back from another locale to the default entry shows the default language again.
+            Get<ComboBox>("drpLanguages").SelectedItem = 0x407;
+            Assert.Equal(0x407, Get<int>("currentLcid"));
+            Get<ComboBox>("drpLanguages").SelectedIndex = 0;
+            Assert.Equal(0, Get<int>("currentLcid"));
             Assert.DoesNotContain(Get<TabPage>("tabProxy"), Get<TabControl>("tabControl").TabPages.Cast<TabPage>());
         }
 

@@ -245,10 +245,14 @@ namespace com.cydalix.authprovider {
             if (inLoad == 0 && drpLanguages.SelectedItem != null) {
                 int lcid;
 
-                // Items added at load time are ints. Any other item is parsed from its text, and a
-                // failed parse leaves the grid unchanged.
+                // Items added at load time are ints, but for the DEFAULT_LCID text item, which is
+                // LCID 0. Any other item is parsed from its text, and a failed parse leaves the grid
+                // unchanged.
                 if (drpLanguages.SelectedItem is int) {
                     ShowLanguage((int) drpLanguages.SelectedItem);
+                }
+                else if (DEFAULT_LCID.Equals(drpLanguages.SelectedItem)) {
+                    ShowLanguage(0);
                 }
                 else if (Int32.TryParse(drpLanguages.SelectedItem.ToString(), out lcid)) {
                     ShowLanguage(lcid);
@@ -473,17 +477,19 @@ namespace com.cydalix.authprovider {
         }
 
         /// <summary>
-        /// Stops the service and waits without a timeout until it reports Stopped, then starts it
-        /// again. Start must follow the wait, or it would be issued while the service is still
-        /// stopping.
+        /// Stops the service unless it is already stopped, and waits without a timeout until it
+        /// reports Stopped, then starts it again. Start must follow the wait, or it would be issued
+        /// while the service is still stopping.
         /// </summary>
         private static void RestartService() {
             // Note that this needs to be elevated to do anything - in the interests of
             // not breaking other software, I haven't updated the manifest, but
             // right-click and "Run as Administrator"
             var adfsService = new System.ServiceProcess.ServiceController(ADFS_SERVICE);
-            adfsService.Stop();
-            adfsService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+            if (adfsService.Status != System.ServiceProcess.ServiceControllerStatus.Stopped) {
+                adfsService.Stop();
+                adfsService.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Stopped);
+            }
             adfsService.Start();
         }
 
