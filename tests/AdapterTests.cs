@@ -92,6 +92,7 @@ namespace Security.Tests
                 var html = Begin("mallory", context).GetFormHtml(1033);
                 Assert.Contains("name='Context' value='%Context%'", html);
                 Assert.DoesNotContain("id='otc'", html);
+                Assert.Contains("No further authentication required", html);
                 Assert.Null(End(context, null, out claims));
                 Assert.Single(claims);
             }

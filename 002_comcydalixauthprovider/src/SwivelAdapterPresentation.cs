@@ -245,7 +245,9 @@ namespace com.cydalix.authprovider
           {
             if (Settings.LoginImageType.Is(SwivelImageTypeEnum.Push) || Settings.LoginImageType.Is(SwivelImageTypeEnum.Pinpad))
             {
-              sb.AppendFormat("<script>StartSession(\"{0}\");</script>", FormUsername);
+              // Character references are not decoded inside a script element, so the name is
+              // escaped as a script string there.
+              sb.AppendFormat("<script>StartSession(\"{0}\");</script>", HttpUtility.JavaScriptStringEncode(Client.AdjustUsername(Username)));
             }
           }
           // Pinpad Rows
@@ -280,6 +282,12 @@ namespace com.cydalix.authprovider
               Settings.GetPhrase(lcid, "refresh"), autoCheck ? "StartSession(\"" + FormUsername + "\")" : "ShowPinPad()");
             sb.Append("</div>\n</div>\n");
           }
+        }
+        else
+        {
+          // A user the server does not know, let through with AllowNonSwivelUsers, is told that
+          // Continue finishes the login.
+          sb.Append(Settings.GetPhrase(lcid, "Unknown User"));
         }
         // This closes a paragraph that is not opened here, and it is emitted even when the user
         // does not exist.
