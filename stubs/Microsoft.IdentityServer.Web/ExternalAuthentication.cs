@@ -1,6 +1,6 @@
 // Stand-in for AD FS (Microsoft.IdentityServer.Web): the external-authentication API that the
-// adapter in 002 implements, with only the members that 002 implements or calls. AD FS itself
-// hands these types in; here the host in stubs/AdfsHost does.
+// adapter in SwivelAuthProvider implements, with only the members that it implements or calls.
+// AD FS itself hands these types in; here the host in stubs/AdfsHost does.
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
-# Stands in for IIS: serves the proxy pages (005_comcydalixauthprovider/web, built with
+# Stands in for IIS: serves the proxy pages (SwivelProxy/web, built with
 # `dotnet build Security.slnx`) with fastcgi-mono-server4 behind nginx, both on loopback, in the
 # foreground until stopped.
 # Usage: stubs/proxy/start.sh [PORT [FASTCGI_PORT]]   (defaults 8090 and 9090)
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
-web=$(cd "$here/../../005_comcydalixauthprovider/web" && pwd)
+web=$(cd "$here/../../SwivelProxy/web" && pwd)
 port=${1:-8090}
 fastcgi_port=${2:-9090}
 tmp=$(mktemp -d)
