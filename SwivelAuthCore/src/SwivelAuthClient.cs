@@ -624,7 +624,7 @@ namespace com.cydalix.authprovider
             }
         }
 
-        private bool DummyCertificateValidator(object sender, X509Certificate certificate, X509Chain chain,
+        private bool SelfSignedCertificateValidator(object sender, X509Certificate certificate, X509Chain chain,
             SslPolicyErrors sslPolicyErrors)
         {
             return sslPolicyErrors == SslPolicyErrors.None
@@ -636,7 +636,7 @@ namespace com.cydalix.authprovider
         /// so other HTTPS connections in the process keep the default checks.
         /// </summary>
         private RemoteCertificateValidationCallback CertificateValidator
-            => AcceptSelfSigned ? DummyCertificateValidator : (RemoteCertificateValidationCallback)null;
+            => AcceptSelfSigned ? SelfSignedCertificateValidator : (RemoteCertificateValidationCallback)null;
 
         /// <summary>
         /// WebClient whose requests check the server certificate with the given validator.
@@ -812,7 +812,7 @@ namespace com.cydalix.authprovider
 
                 if (responseStatus == HttpStatusCode.OK)
                 {
-                    using (var br = new MemoryStream())
+                    using (var content = new MemoryStream())
                     {
                         var serverStream = serverResponse.GetResponseStream();
                         if (serverStream != null)
@@ -821,12 +821,12 @@ namespace com.cydalix.authprovider
                             var readCount = serverStream.Read(buffer, 0, 1024);
                             while (readCount > 0)
                             {
-                                br.Write(buffer, 0, readCount);
+                                content.Write(buffer, 0, readCount);
                                 readCount = serverStream.Read(buffer, 0, 1024);
                             }
                         }
 
-                        return Encoding.UTF8.GetString(br.ToArray());
+                        return Encoding.UTF8.GetString(content.ToArray());
                     }
                 }
             
@@ -934,7 +934,7 @@ namespace com.cydalix.authprovider
                 status = serverResponse.StatusCode;
                 if (status == HttpStatusCode.OK)
                 {
-                    var br = new MemoryStream();
+                    var content = new MemoryStream();
                     var serverStream = serverResponse.GetResponseStream();
                     if (serverStream != null)
                     {
@@ -942,15 +942,15 @@ namespace com.cydalix.authprovider
                         var readCount = serverStream.Read(buffer, 0, 1024);
                         while (readCount > 0)
                         {
-                            br.Write(buffer, 0, readCount);
+                            content.Write(buffer, 0, readCount);
                             readCount = serverStream.Read(buffer, 0, 1024);
                         }
                     }
 
                     contentType = serverResponse.ContentType;
 
-                    br.Position = 0;
-                    return Image.FromStream(br);
+                    content.Position = 0;
+                    return Image.FromStream(content);
                 }
 
                 contentType = "";

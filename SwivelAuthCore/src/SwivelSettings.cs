@@ -653,9 +653,9 @@ namespace com.cydalix.authprovider
                 ClientTlsVersion = SecurityProtocolType.SystemDefault;
                 foreach (var val in tlsVersion.Split('|'))
                 {
-                    if (Enum.TryParse(val, true, out SecurityProtocolType type2))
+                    if (Enum.TryParse(val, true, out SecurityProtocolType protocol))
                     {
-                        ClientTlsVersion |= type2;
+                        ClientTlsVersion |= protocol;
                     }
                 }
                 if (ClientTlsVersion == SecurityProtocolType.SystemDefault)
@@ -673,7 +673,7 @@ namespace com.cydalix.authprovider
             {
                 // WebProxy is read only for Manual. For other types it keeps whatever value the
                 // instance already had.
-                WebProxyType = Enum.TryParse(proxyType, out WebProxyTypes proxy1) ? proxy1 : WebProxyTypes.Automatic;
+                WebProxyType = Enum.TryParse(proxyType, out WebProxyTypes webProxyType) ? webProxyType : WebProxyTypes.Automatic;
                 if (WebProxyType == WebProxyTypes.Manual)
                 {
                     WebProxy = GetSetting(settings, WEB_PROXY);
@@ -1020,7 +1020,7 @@ namespace com.cydalix.authprovider
         {
             return new Collection<int>(languages.Keys.ToList());
         }
-        public bool HasLangugage(int lcid)
+        public bool HasLanguage(int lcid)
         {
             return languages.ContainsKey(lcid);
         }
@@ -1034,7 +1034,7 @@ namespace com.cydalix.authprovider
         public void CopyLanguage(int lcid, Dictionary<string, string> lang)
         {
             lang.Clear();
-            if (HasLangugage(lcid))
+            if (HasLanguage(lcid))
             {
                 foreach (var e in languages[lcid])
                 {
@@ -1055,14 +1055,14 @@ namespace com.cydalix.authprovider
             }
             if (lang == null)
             {
-                if (HasLangugage(lcid))
+                if (HasLanguage(lcid))
                 {
                     languages.Remove(lcid);
                 }
                 return;
             }
             Dictionary<string, string> dest;
-            if (HasLangugage(lcid))
+            if (HasLanguage(lcid))
             {
                 dest = languages[lcid];
             }

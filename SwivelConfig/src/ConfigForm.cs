@@ -213,7 +213,7 @@ namespace com.cydalix.authprovider {
             }
             else {
                 displayed = new Dictionary<string, string>();
-                if (settings.HasLangugage(lcid)) {
+                if (settings.HasLanguage(lcid)) {
                     settings.CopyLanguage(lcid, displayed);
                 }
             }
@@ -292,7 +292,7 @@ namespace com.cydalix.authprovider {
                 if (localeId <= 0) {
                     return;
                 }
-                if (!(languages.ContainsKey(localeId) || settings.HasLangugage(localeId))) {
+                if (!(languages.ContainsKey(localeId) || settings.HasLanguage(localeId))) {
                     CreateLocale(localeId);
                     drpLanguages.Items.Add(localeId);
                     settingsChanged = true;
