@@ -90,8 +90,7 @@ namespace com.cydalix.authprovider
         {
             get
             {
-                var usingBackup = UseStandby;
-                return usingBackup ? Settings.Secret2 : Settings.Secret;
+                return UseStandby ? Settings.Secret2 : Settings.Secret;
             }
         }
 
@@ -137,8 +136,7 @@ namespace com.cydalix.authprovider
 
         public string GetAgentAddress(bool standby)
         {
-            var address = GetServletAddress("AgentXML", standby);
-            return address;
+            return GetServletAddress("AgentXML", standby);
         }
 
         public string ImageAddress => GetServletAddress("SCImage");
@@ -964,15 +962,12 @@ namespace com.cydalix.authprovider
             {
                 return null;
             }
-            string res;
-
             if (Settings.IgnoreDomainPrefix)
             {
                 var i = username.IndexOf("\\", StringComparison.Ordinal);
                 if (i > 0 && i < username.Length)
                 {
-                    res = username.Substring(i + 1);
-                    return res;
+                    return username.Substring(i + 1);
                 }
             }
 
@@ -981,8 +976,7 @@ namespace com.cydalix.authprovider
                 var i = username.IndexOf('@');
                 if (i > 0)
                 {
-                    res = username.Substring(0, i);
-                    return res;
+                    return username.Substring(0, i);
                 }
             }
 

@@ -166,8 +166,7 @@ namespace com.cydalix.authprovider
                     return active.Value;
                 }
 
-                var ok = await client.Ping(useStandby);
-                active = ok;
+                active = await client.Ping(useStandby);
                 return active.Value;
             }
 
@@ -191,8 +190,7 @@ namespace com.cydalix.authprovider
                 {
                     while (true)
                     {
-                        var ok = await client.Ping(useStandby);
-                        active = ok;
+                        active = await client.Ping(useStandby);
                         Logger.DefaultLogger.LogDebug("{0} monitor {1}", useStandby ? "Standby" : "Primary", active.Value ? "Active" : "Not Active");
                         await Task.Delay(Interval, Stopping);
                     }

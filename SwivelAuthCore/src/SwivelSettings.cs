@@ -148,9 +148,7 @@ namespace com.cydalix.authprovider
             {
                 string common = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
-                const string parentFolder = CONFIG_FOLDER;
-
-                string folder = common + parentFolder;
+                string folder = common + CONFIG_FOLDER;
                 Directory.CreateDirectory(folder);
                 return folder;
             }
@@ -162,9 +160,7 @@ namespace com.cydalix.authprovider
             {
                 string common = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
 
-                const string parentFolder = SWIVEL_FOLDER;
-
-                string folder = common + parentFolder;
+                string folder = common + SWIVEL_FOLDER;
                 Directory.CreateDirectory(folder);
                 return folder;
             }
@@ -751,9 +747,7 @@ namespace com.cydalix.authprovider
             }
             else
             {
-                lastSpace = childNodes[childNodes.Count - 1];
-
-                lastSpace = parent.InsertBefore(settingTextNode.CloneNode(true), lastSpace);
+                lastSpace = parent.InsertBefore(settingTextNode.CloneNode(true), childNodes[childNodes.Count - 1]);
             }
 
             foreach (var entry in settings)

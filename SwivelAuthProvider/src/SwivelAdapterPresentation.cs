@@ -50,7 +50,7 @@ namespace com.cydalix.authprovider
     /// </summary>
     private static bool AppendFromFile(StringBuilder script, string file)
     {
-      if (System.IO.File.Exists(file))
+      if (File.Exists(file))
       {
         using (StreamReader reader = new StreamReader(file))
         {
@@ -97,7 +97,7 @@ namespace com.cydalix.authprovider
         }
         catch
         {
-          com.cydalix.authprovider.Logger.DefaultLogger.LogError("Proxy host empty or invalid: {0}", Settings.LocalProxyPath);
+          Logger.DefaultLogger.LogError("Proxy host empty or invalid: {0}", Settings.LocalProxyPath);
          
         }
       }

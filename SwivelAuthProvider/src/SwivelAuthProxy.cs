@@ -13,8 +13,6 @@ namespace com.cydalix.authprovider
   {
     const String CLAIMS_AUTHENTICATION_METHOD = "http://schemas.microsoft.com/ws/2008/06/identity/claims/authenticationmethod";
 
-    // Methods
-
     public IAdapterPresentation BeginAuthentication(Claim identityClaim, HttpListenerRequest request, IAuthenticationContext context)
     {
       string username = identityClaim.Value;
@@ -92,8 +90,7 @@ namespace com.cydalix.authprovider
         {
           // Success returns null for the presentation and only this claim. AD FS treats that pair
           // as completion.
-          Claim value = new Claim(CLAIMS_AUTHENTICATION_METHOD, SwivelAuthMetadata.AUTHENTICATION_METHOD);
-          claims = new Claim[] { value };
+          claims = new Claim[] { new Claim(CLAIMS_AUTHENTICATION_METHOD, SwivelAuthMetadata.AUTHENTICATION_METHOD) };
         }
         else
         {

@@ -20,7 +20,7 @@ namespace com.cydalix.authprovider
                 Logger.DefaultLogger.LogDebug(
                     "One Touch Response initialised for session ID {0}", lSessionId);
 
-                string lCheckStatus = (client.GetOneTouchResponse(lSessionId, out lStatusCode));
+                string lCheckStatus = client.GetOneTouchResponse(lSessionId, out lStatusCode);
 
                 Response.StatusCode = lStatusCode;
 
