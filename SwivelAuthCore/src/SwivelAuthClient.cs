@@ -816,11 +816,11 @@ namespace com.cydalix.authprovider
                         if (serverStream != null)
                         {
                             var buffer = new byte[1024];
-                            var readCount = serverStream.Read(buffer, 0, 1024);
+                            var readCount = serverStream.Read(buffer, 0, buffer.Length);
                             while (readCount > 0)
                             {
                                 content.Write(buffer, 0, readCount);
-                                readCount = serverStream.Read(buffer, 0, 1024);
+                                readCount = serverStream.Read(buffer, 0, buffer.Length);
                             }
                         }
 
@@ -902,7 +902,7 @@ namespace com.cydalix.authprovider
                 return (responseStatus == HttpStatusCode.OK) ? image : BlankImage;
             }
             catch(Exception) {
-                status = 404;
+                status = (int)HttpStatusCode.NotFound;
                 return BlankPinpadImage;
             }
         }
@@ -937,11 +937,11 @@ namespace com.cydalix.authprovider
                     if (serverStream != null)
                     {
                         var buffer = new byte[1024];
-                        var readCount = serverStream.Read(buffer, 0, 1024);
+                        var readCount = serverStream.Read(buffer, 0, buffer.Length);
                         while (readCount > 0)
                         {
                             content.Write(buffer, 0, readCount);
-                            readCount = serverStream.Read(buffer, 0, 1024);
+                            readCount = serverStream.Read(buffer, 0, buffer.Length);
                         }
                     }
 

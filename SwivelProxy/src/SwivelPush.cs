@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Text;
 using System.IO;
+using System.Net;
 using System.Web;
 using System.Web.UI;
 using System.Drawing.Imaging;
@@ -20,7 +21,7 @@ namespace com.cydalix.authprovider
             using (Image lOneTouchImage = client.GetOneTouch(lSessionId, lUsername, out lStatusCode))
             {
                 Response.StatusCode = lStatusCode;
-                if (lStatusCode == 200)
+                if (lStatusCode == (int)HttpStatusCode.OK)
                 {
                     Response.ContentType = "image/jpg";
                     using (Stream lStream = Response.OutputStream)

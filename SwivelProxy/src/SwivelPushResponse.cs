@@ -1,5 +1,6 @@
 using System;
 using System.Drawing.Text;
+using System.Net;
 using System.Web;
 using System.Web.UI;
 using System.Drawing.Imaging;
@@ -24,7 +25,7 @@ namespace com.cydalix.authprovider
 
                 Response.StatusCode = lStatusCode;
 
-                if (lStatusCode == 200)
+                if (lStatusCode == (int)HttpStatusCode.OK)
                 {
 
                     Response.ContentType = "text/xml";

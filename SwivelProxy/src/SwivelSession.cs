@@ -1,4 +1,5 @@
 using System.Drawing.Text;
+using System.Net;
 using System.Web;
 using System.Web.UI;
 using System.Drawing.Imaging;
@@ -13,7 +14,7 @@ namespace com.cydalix.authprovider
             if (!string.IsNullOrEmpty(lSessionId)){
                 int lStatusCode;
                 var lSecStr = client.GetSCText(lSessionId, out lStatusCode);
-                if (lStatusCode == 200 && (!string.IsNullOrEmpty(lSecStr))) {
+                if (lStatusCode == (int)HttpStatusCode.OK && (!string.IsNullOrEmpty(lSecStr))) {
                     SessionManager.Instance.AddSession(lSessionId, lSecStr);
                 }
                 Response.Write(lSessionId);
